@@ -60,12 +60,14 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
         // this call.
         GameObject Loader = Instantiate(Loading);
         Loader.transform.SetParent(GetCanvas().transform, false);
+        SceneManager.LoadScene(sceneName);
     }
 
     public void LoadScene(int sceneIndex)
     {
         GameObject Loader = Instantiate(Loading);
         Loader.transform.SetParent(GetCanvas().transform, false);
+        SceneManager.LoadScene(sceneIndex);
     }
     #endregion
 
@@ -350,6 +352,8 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
 
         Chartboost.didCompleteRewardedVideo += didCompleteRewardedVideo;
         Chartboost.didDismissRewardedVideo += didDismissRewardedVideo;
+        Chartboost.didFailToLoadRewardedVideo += didFailToLoadRewardedVideo;
+        Chartboost.didCloseRewardedVideo += didCloseRewardedVideo;
 
 
     }

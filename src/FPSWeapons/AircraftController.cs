@@ -37,6 +37,7 @@ namespace FPSWeapons
         Quaternion landRotation;
         Vector3 targetPosition;
         Quaternion targetRotation;
+        [SerializeField]
         GameObject bombPrefab;
 
         float currentWaitTime; //Current wait time for others conditions (not soldier dropping)
@@ -161,8 +162,7 @@ namespace FPSWeapons
 
                 case HeliState.Attack:
 
-                    // bombPrefab is never assigned in this class, so this state needs it set
-                    // before the attack.
+                    // bombPrefab is set by the scene through its serialized field.
                     GameObject bomb = Instantiate(bombPrefab, bombDropPoint.position, bombDropPoint.localRotation) as GameObject;
                     Rigidbody rig = bomb.GetComponent<Rigidbody>();
                     if (rig)
