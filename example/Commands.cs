@@ -60,9 +60,7 @@ namespace Example
             foreach (object owner in new object[] { go }.Concat(go.GetComponents<Component>()))
             {
                 MethodInfo method = owner.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                    .FirstOrDefault(m => m.Name == methodName && args.Length <= m.GetParameters().Length
-                        && m.GetParameters().Skip(args.Length).All(p => p.HasDefaultValue)
-                        && args.Length >= m.GetParameters().Count(p => !p.HasDefaultValue && p.ParameterType != typeof(PointerEventData)));
+                    .FirstOrDefault(m => m.Name == methodName && Takes(m.GetParameters(), args.Length));
                 if (method == null)
                     continue;
                 ParameterInfo[] parameters = method.GetParameters();
@@ -102,6 +100,22 @@ namespace Example
                 }
             }
             Console.WriteLine("No method " + methodName + " with " + args.Length + " argument(s) on " + go.name);
+        }
+
+        /// <summary>
+        /// Whether count arguments fill the parameters: a PointerEventData takes two (its delta), the rest one
+        /// each, and parameters left over need defaults.
+        /// </summary>
+        static bool Takes(ParameterInfo[] parameters, int count)
+        {
+            foreach (ParameterInfo p in parameters)
+            {
+                if (count > 0)
+                    count -= p.ParameterType == typeof(PointerEventData) ? 2 : 1;
+                else if (!p.HasDefaultValue)
+                    return false;
+            }
+            return count == 0;
         }
 
         static object Convert(string text, Type type)

@@ -11,6 +11,9 @@ namespace ChartboostSDK
         private static readonly HashSet<CBLocation> rewardedVideos = new HashSet<CBLocation>();
         private static bool autoCache;
 
+        /// <summary>Test hook (Tests assembly only): while set, no ad is cached to show.</summary>
+        internal static bool noFill;
+
         public static event Action<CBLocation, CBImpressionError> didFailToLoadInterstitial;
         public static event Action<CBLocation> didCloseInterstitial;
         public static event Action<CBLocation, int> didCompleteRewardedVideo;
@@ -38,7 +41,7 @@ namespace ChartboostSDK
 
         public static bool hasInterstitial(CBLocation location)
         {
-            return interstitials.Contains(location);
+            return !noFill && interstitials.Contains(location);
         }
 
         public static void showInterstitial(CBLocation location)
@@ -56,7 +59,7 @@ namespace ChartboostSDK
 
         public static bool hasRewardedVideo(CBLocation location)
         {
-            return rewardedVideos.Contains(location);
+            return !noFill && rewardedVideos.Contains(location);
         }
 
         /// <summary>Plays a cached video to the end; no reward is configured here, so the amount is 0.</summary>
@@ -80,7 +83,7 @@ namespace ChartboostSDK
         /// <summary>Shows and uses up a cached ad; false if none was cached.</summary>
         private static bool UseUp(HashSet<CBLocation> cache, string kind, CBLocation location)
         {
-            if (!cache.Remove(location))
+            if (noFill || !cache.Remove(location))
             {
                 Log("no " + kind + " cached for " + location + ", nothing shown");
                 return false;

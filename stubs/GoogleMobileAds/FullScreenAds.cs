@@ -42,10 +42,9 @@ namespace GoogleMobileAds.Api
         }
     }
 
+    /// <summary>What a rewarded video grants; none is configured here.</summary>
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 
     public class RewardBasedVideoAd
@@ -74,14 +73,14 @@ namespace GoogleMobileAds.Api
             return loaded;
         }
 
-        /// <summary>Plays a loaded video to the end. No reward is configured here, so it is empty.</summary>
+        /// <summary>Plays a loaded video to the end.</summary>
         public void Show()
         {
             if (!loaded)
                 return;
             loaded = false;
             MobileAds.Log("would show rewarded video " + adUnitId);
-            OnAdRewarded?.Invoke(this, new Reward { Type = string.Empty, Amount = 0 });
+            OnAdRewarded?.Invoke(this, new Reward());
         }
     }
 }

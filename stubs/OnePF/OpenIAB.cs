@@ -8,9 +8,6 @@ namespace OnePF
     {
         private const int NotPaid = -1;
 
-        /// <summary>Store product id per app product id and store name.</summary>
-        private static readonly Dictionary<string, Dictionary<string, string>> skuMappings =
-            new Dictionary<string, Dictionary<string, string>>();
         private static readonly List<string> paidPurchases = new List<string>();
 
         public static void init(Options options)
@@ -19,12 +16,9 @@ namespace OnePF
             OpenIABEventManager.RaiseBillingSupported();
         }
 
+        /// <summary>There is no store here to map the sku to.</summary>
         public static void mapSku(string sku, string storeName, string storeSku)
         {
-            Dictionary<string, string> stores;
-            if (!skuMappings.TryGetValue(sku, out stores))
-                skuMappings[sku] = stores = new Dictionary<string, string>();
-            stores[storeName] = storeSku;
         }
 
         public static void queryInventory(string[] skus)

@@ -23,6 +23,10 @@ namespace UnityEngine.Advertisements
 
         public static bool isInitialized { get; private set; }
 
+        /// <summary>Test hooks (Tests assembly only): no ad is ready while noFill; the next placement show answers answer.</summary>
+        internal static bool noFill;
+        internal static ShowResult? answer;
+
         public static void Initialize(string gameId)
         {
             Initialize(gameId, false);
@@ -35,15 +39,15 @@ namespace UnityEngine.Advertisements
             Debug.Log("Unity Ads: initialized with game id " + gameId + (testMode ? " in test mode" : ""));
         }
 
-        /// <summary>True once initialized: every placement has an ad ready then.</summary>
+        /// <summary>True once initialized (and no noFill): every placement has an ad ready then.</summary>
         public static bool IsReady()
         {
-            return isInitialized;
+            return isInitialized && !noFill;
         }
 
         public static bool IsReady(string placementId)
         {
-            return isInitialized;
+            return IsReady();
         }
 
         public static void Show()
@@ -57,7 +61,8 @@ namespace UnityEngine.Advertisements
         /// <summary>Reports Finished once initialized, Failed before.</summary>
         public static void Show(string placementId, ShowOptions options)
         {
-            ShowResult result = isInitialized ? ShowResult.Finished : ShowResult.Failed;
+            ShowResult result = answer ?? (isInitialized ? ShowResult.Finished : ShowResult.Failed);
+            answer = null;
             Debug.Log("Unity Ads: would show placement " + placementId + ": " + result);
             options?.resultCallback?.Invoke(result);
         }

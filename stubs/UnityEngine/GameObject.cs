@@ -49,12 +49,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component
         {
-            return (T)AddComponent(typeof(T));
-        }
-
-        public Component AddComponent(Type type)
-        {
-            Component c = (Component)Activator.CreateInstance(type, true);
+            T c = (T)Activator.CreateInstance(typeof(T), true);
             Attach(c);
             Behaviour b = c as Behaviour;
             if (b != null)
@@ -90,12 +85,6 @@ namespace UnityEngine
         public T[] GetComponents<T>()
         {
             return components.FindAll(c => c is T).ConvertAll(c => (T)(object)c).ToArray();
-        }
-
-        /// <summary>The first live scene object active in hierarchy with this name, or null.</summary>
-        public static GameObject Find(string name)
-        {
-            return Host.objects.Find(g => !g.isPrefab && g.name == name && g.activeInHierarchy);
         }
     }
 }

@@ -44,13 +44,11 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~4;
-
         /// <summary>
         /// Nearest enabled BoxCollider, on a live scene object active in hierarchy whose layer is in layerMask, hit
         /// within maxDistance. A ray starting inside a box does not hit it, as in Unity.
         /// </summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = default(RaycastHit);
             float best = float.PositiveInfinity;
