@@ -49,7 +49,6 @@ namespace Tests
         {
             var results = new List<string>();
             AdsManager.Instance.OnRewardedVideoCallBack += (result, type, value) => results.Add(result + " " + type + " " + value);
-            Chartboost.cacheRewardedVideo(CBLocation.Default);
             Advertisement.answer = ShowResult.Skipped;
             Run("AdsManager.ShowUnityAds_RewardedVideo Gold 5", "AdsManager.ShowUnityAds_RewardedVideo Gold 6",
                 "AdsManager.ShowAdmobRewardedVideo Cash 100", "AdsManager.ShowChartBoost_RewardedVideo Gold 7");

@@ -1,5 +1,6 @@
-// Plain stand-in for the Chartboost SDK: no ads are served here; caching succeeds at once and a
-// show prints what it would do and raises the SDK's callbacks.
+// Plain stand-in for the Chartboost SDK: no ads are served here; caching succeeds at once, with
+// auto-cache on a show loads an ad where none is cached, and a show prints what it would do and
+// raises the SDK's callbacks.
 using System;
 using System.Collections.Generic;
 
@@ -23,12 +24,15 @@ namespace ChartboostSDK
         public static event Action<CBLocation, CBImpressionError> didFailToLoadRewardedVideo;
         public static event Action<CBLocation> didCloseRewardedVideo;
 
+        /// <summary>Starts a session with nothing cached.</summary>
         public static void CreateWithAppId(string appId, string appSignature)
         {
+            interstitials.Clear();
+            rewardedVideos.Clear();
             Log("started with app id " + appId);
         }
 
-        /// <summary>With auto-cache on, each show caches the next ad of its kind right away.</summary>
+        /// <summary>With auto-cache on, a show loads an ad where none is cached, and caches the next one right away.</summary>
         public static void setAutoCacheAds(bool autoCacheAds)
         {
             autoCache = autoCacheAds;
@@ -80,9 +84,11 @@ namespace ChartboostSDK
                 Log(kind + " cached for " + location);
         }
 
-        /// <summary>Shows and uses up a cached ad; false if none was cached.</summary>
+        /// <summary>Shows and uses up a cached ad, loading one first with auto-cache on; false if none was had.</summary>
         private static bool UseUp(HashSet<CBLocation> cache, string kind, CBLocation location)
         {
+            if (autoCache && !noFill)
+                Cache(cache, kind, location);
             if (noFill || !cache.Remove(location))
             {
                 Log("no " + kind + " cached for " + location + ", nothing shown");
