@@ -59,35 +59,25 @@ namespace Example
             string methodName = target.Substring(dot + 1);
             foreach (object owner in new object[] { go }.Concat(go.GetComponents<Component>()))
             {
-                MethodInfo method = owner.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                    .FirstOrDefault(m => m.Name == methodName && Takes(m.GetParameters(), args.Length));
-                if (method == null)
-                    continue;
-                ParameterInfo[] parameters = method.GetParameters();
-                object[] values = new object[parameters.Length];
-                int next = 0;
-                for (int i = 0; i < parameters.Length; i++)
+                // Of the overloads that take this many arguments, the first whose arguments convert,
+                // those without a string parameter first: LoadScene 1 loads by index.
+                foreach (MethodInfo method in owner.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                    .Where(m => m.Name == methodName && Takes(m.GetParameters(), args.Length))
+                    .OrderBy(m => m.GetParameters().Any(p => p.ParameterType == typeof(string))))
                 {
-                    Type type = parameters[i].ParameterType;
-                    if (type == typeof(PointerEventData))
+                    object[] values = Values(method.GetParameters(), args);
+                    if (values == null)
+                        continue;
+                    try
                     {
-                        values[i] = new PointerEventData { delta = new Vector2(Number(args[next]), Number(args[next + 1])) };
-                        next += 2;
+                        method.Invoke(owner, values);
                     }
-                    else if (next < args.Length)
-                        values[i] = Convert(args[next++], type);
-                    else
-                        values[i] = parameters[i].DefaultValue;
+                    catch (TargetInvocationException e)
+                    {
+                        Debug.LogError(e.InnerException);
+                    }
+                    return;
                 }
-                try
-                {
-                    method.Invoke(owner, values);
-                }
-                catch (TargetInvocationException e)
-                {
-                    Debug.LogError(e.InnerException);
-                }
-                return;
             }
             // A slider or a text is set as the user would drag or type it: OBJECT.field value.
             foreach (Component owner in go.GetComponents<Component>())
@@ -95,7 +85,10 @@ namespace Example
                 FieldInfo field = owner.GetType().GetField(methodName);
                 if (field != null && args.Length == 1)
                 {
-                    field.SetValue(owner, Convert(args[0], field.FieldType));
+                    object value;
+                    if (!TryConvert(args[0], field.FieldType, out value))
+                        break;
+                    field.SetValue(owner, value);
                     return;
                 }
             }
@@ -118,20 +111,53 @@ namespace Example
             return count == 0;
         }
 
-        static object Convert(string text, Type type)
+        /// <summary>
+        /// The arguments converted to the parameters' types, defaults filling the rest; null if one doesn't convert.
+        /// </summary>
+        static object[] Values(ParameterInfo[] parameters, string[] args)
         {
-            if (type.IsEnum)
-                return Enum.Parse(type, text);
-            if (type == typeof(string))
-                return text;
-            if (type == typeof(bool))
-                return bool.Parse(text);
-            return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+            object[] values = new object[parameters.Length];
+            int next = 0;
+            for (int i = 0; i < parameters.Length; i++)
+            {
+                Type type = parameters[i].ParameterType;
+                object x, y;
+                if (type == typeof(PointerEventData))
+                {
+                    if (!TryConvert(args[next++], typeof(float), out x) || !TryConvert(args[next++], typeof(float), out y))
+                        return null;
+                    values[i] = new PointerEventData { delta = new Vector2((float)x, (float)y) };
+                }
+                else if (next < args.Length)
+                {
+                    if (!TryConvert(args[next++], type, out values[i]))
+                        return null;
+                }
+                else
+                    values[i] = parameters[i].DefaultValue;
+            }
+            return values;
         }
 
-        static float Number(string text)
+        static bool TryConvert(string text, Type type, out object value)
         {
-            return float.Parse(text, CultureInfo.InvariantCulture);
+            value = null;
+            try
+            {
+                if (type.IsEnum)
+                    value = Enum.Parse(type, text);
+                else if (type == typeof(string))
+                    value = text;
+                else if (type == typeof(bool))
+                    value = bool.Parse(text);
+                else
+                    value = System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+                return true;
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
@@ -143,7 +169,7 @@ namespace Example
         }
 
         /// <summary>
-        /// Prints what the screen would show: each active object with its text, slider value or fill.
+        /// Prints what the screen would show: each active object with its text, slider value, fill, picture or fade.
         /// </summary>
         static void Look()
         {
@@ -159,6 +185,10 @@ namespace Example
                     shown += ": " + slider.value.ToString("0.00", CultureInfo.InvariantCulture);
                 if (image != null && image.fillAmount < 1)
                     shown += " [fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + "]";
+                if (image != null && image.sprite != null)
+                    shown += " [sprite " + image.sprite.name + "]";
+                if (image != null && image.color.a < 1)
+                    shown += " [alpha " + image.color.a.ToString("0.00", CultureInfo.InvariantCulture) + "]";
                 Console.WriteLine(shown);
             }
         }

@@ -255,14 +255,16 @@ namespace Example
 
         static void BuildInventory(GameController game)
         {
-            GameObject panel = Make("Inventory");
-            panel.transform.position = new Vector3(960, 540, 0);
+            // Closed while playing: hidden at its closed position with zero scale, until PlayAnimation opens it.
+            GameObject panel = Make("Inventory", null, false);
             InventorySystem inventory = panel.AddComponent<InventorySystem>();
             Set(inventory, "lockColor", Color.gray);
             Set(inventory, "unlockColor", Color.white);
             inventory.ivAnimation = new InventorySystem.InventoryAnimation { Obj = panel, startPos = Make("InventoryClosed").transform, endPos = Make("InventoryOpen").transform };
             inventory.ivAnimation.startPos.position = new Vector3(1800, 100, 0);
-            inventory.ivAnimation.endPos.position = panel.transform.position;
+            inventory.ivAnimation.endPos.position = new Vector3(960, 540, 0);
+            panel.transform.position = inventory.ivAnimation.startPos.position;
+            panel.transform.localScale = Vector3.zero;
             inventory.items = new List<InventoryItem>();
             foreach (InventoryType type in Enum.GetValues(typeof(InventoryType)))
             {

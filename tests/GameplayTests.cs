@@ -38,6 +38,7 @@ namespace Tests
             PlayerPrefs.SetInt("PDR", 1);
             PlayerPrefs.SetInt("RPG", 2);
             Play(1);
+            Run("Inventory.PlayAnimation", "wait 0.5");
             Assert.Equal(Color.white, ColorOf("ItemPDR"));
             Assert.Equal(Color.gray, ColorOf("ItemRPG"));
             Assert.Equal(Color.gray, ColorOf("ItemHealth"));
@@ -92,19 +93,18 @@ namespace Tests
         }
 
         [Fact]
-        public void UseItems_HealthShieldWeaponLabelsAndPanel()
+        public void UseItems_PickedWhileClosedShowOnOpeningThenHealthShieldWeapon()
         {
             Play(1);
-            Run("Inventory.PlayAnimation", "wait 0.5");
             Assert.False(Shown("Inventory"));
-            Assert.Equal(Vector3.zero, Find("Inventory").transform.localScale);
             Pick("Ammo Shield Health PDR");
+            Run("Inventory.PlayAnimation", "wait 0.5");
+            Assert.True(Shown("Inventory"));
             Assert.Equal("Ammo :+05", TextOf("AmmoLabel"));
             Assert.Equal("Shield Time :10", TextOf("ShieldLabel"));
             Assert.Equal("Health :+20", TextOf("HealthLabel"));
             Assert.Equal(Color.white, ColorOf("ItemShield"));
-            Run("Inventory.PlayAnimation", "wait 0.5");
-            Assert.True(Shown("Inventory"));
+            Assert.Equal(Color.white, ColorOf("ItemHealth"));
             Assert.Equal(new Vector3(960, 540, 0), Find("Inventory").transform.position);
             Assert.Equal(Vector3.one, Find("Inventory").transform.localScale);
             Run("Player.SetHealth -10", "ItemHealth.AddPlayerHealth", "wait 0.5");
@@ -112,6 +112,7 @@ namespace Tests
             Assert.Equal("Health :+10", TextOf("HealthLabel"));
             Assert.Equal(Color.white, ColorOf("ItemHealth"));
             Assert.False(Shown("Inventory"));
+            Assert.Equal(Vector3.zero, Find("Inventory").transform.localScale);
             Run("ItemShield.ApplyArmourShield", "wait 0.5");
             Assert.Equal(0, Item("Shield").ammount);
             Assert.True(Shown("Inventory"));
@@ -124,8 +125,8 @@ namespace Tests
         public void Health_GapLargerThanStored_UsesAllAndLocks()
         {
             Play(1);
-            Run("Inventory.PlayAnimation", "wait 0.5");
             Pick("Health");
+            Run("Inventory.PlayAnimation", "wait 0.5");
             Assert.Equal(Color.white, ColorOf("ItemHealth"));
             Run("Player.SetHealth -50", "ItemHealth.AddPlayerHealth");
             Assert.Equal(70, Get<PlayerController>("Player").getHealth());
@@ -142,11 +143,11 @@ namespace Tests
         {
             PlayerPrefs.SetInt("PDR", bought);
             Play(1);
-            Run("Inventory.PlayAnimation", "wait 0.5");
             if (picks != "")
             {
                 Pick(picks);
             }
+            Run("Inventory.PlayAnimation", "wait 0.5");
             Run("ItemPDR.ChangeWeapon");
             Assert.Equal(switched, Shown("GunPDR"));
             Assert.Equal(shade, ColorOf("ItemPDR").r);
