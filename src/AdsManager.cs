@@ -143,7 +143,14 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
         AdRequest request = new AdRequest.Builder().Build();
 
         this.rewardBasedVideo = RewardBasedVideoAd.Instance;
+        // A shown video is used up, so the next one is requested when it closes.
+        this.rewardBasedVideo.OnAdClosed += RewardBasedVideo_OnAdClosed;
         this.rewardBasedVideo.LoadAd(request, rewardbasedVideoID);
+    }
+
+    private void RewardBasedVideo_OnAdClosed(object sender, System.EventArgs e)
+    {
+        this.rewardBasedVideo.LoadAd(new AdRequest.Builder().Build(), admobRewardBasedVideoAdId);
     }
 
     //ADMOB Banner Ad Show and Hide functions
@@ -185,8 +192,9 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
             _rewardType = rewardType;
             _rewardValue = rewardAmount;
 
-            // The reward handler is attached only just before Show, and only when a video is
-            // loaded.
+            // The reward handler is attached just before Show, once: a handler left from an
+            // earlier show is taken off first.
+            rewardBasedVideo.OnAdRewarded -= RewardBasedVideo_OnAdRewarded;
             rewardBasedVideo.OnAdRewarded += RewardBasedVideo_OnAdRewarded;
 
             rewardBasedVideo.Show();

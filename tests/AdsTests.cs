@@ -51,12 +51,12 @@ namespace Tests
             AdsManager.Instance.OnRewardedVideoCallBack += (result, type, value) => results.Add(result + " " + type + " " + value);
             Advertisement.answer = ShowResult.Skipped;
             Run("AdsManager.ShowUnityAds_RewardedVideo Gold 5", "AdsManager.ShowUnityAds_RewardedVideo Gold 6",
-                "AdsManager.ShowAdmobRewardedVideo Cash 100", "AdsManager.ShowChartBoost_RewardedVideo Gold 7");
+                "AdsManager.ShowAdmobRewardedVideo Cash 100", "AdsManager.ShowAdmobRewardedVideo Cash 101", "AdsManager.ShowChartBoost_RewardedVideo Gold 7");
             Chartboost.noFill = true;
             Run("AdsManager.ShowChartBoost_RewardedVideo Cash 8");
             Chartboost.noFill = false;
             Callback(AdsManager.Instance, "didDismissRewardedVideo", CBLocation.Default);
-            Assert.Equal(new[] { "Skipped Gold 5", "Completed Gold 6", "Completed Cash 100", "Completed Gold 7", "Failed Cash 8", "Skipped Cash 8" }, results);
+            Assert.Equal(new[] { "Skipped Gold 5", "Completed Gold 6", "Completed Cash 100", "Completed Cash 101", "Completed Gold 7", "Failed Cash 8", "Skipped Cash 8" }, results);
         }
 
         [Fact]

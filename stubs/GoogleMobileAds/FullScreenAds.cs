@@ -60,6 +60,7 @@ namespace GoogleMobileAds.Api
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
         public event EventHandler<Reward> OnAdRewarded;
+        public event EventHandler<EventArgs> OnAdClosed;
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
@@ -73,7 +74,7 @@ namespace GoogleMobileAds.Api
             return loaded;
         }
 
-        /// <summary>Plays a loaded video to the end.</summary>
+        /// <summary>Plays a loaded video to the end, then closes it.</summary>
         public void Show()
         {
             if (!loaded)
@@ -81,6 +82,7 @@ namespace GoogleMobileAds.Api
             loaded = false;
             MobileAds.Log("would show rewarded video " + adUnitId);
             OnAdRewarded?.Invoke(this, new Reward());
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
 }
