@@ -135,11 +135,12 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(0, "", false, 0.5f)]
-        [InlineData(1, "", true, 1f)]
-        [InlineData(0, "PDR", true, 0.5f)]
-        [InlineData(0, "PDR PDR", true, 1f)]
-        public void ChangeWeapon_NeedsPurchaseOrPickAndLocksSpentPick(int bought, string picks, bool switched, float shade)
+        [InlineData(0, "", 1, false, 0.5f)]
+        [InlineData(1, "", 2, true, 1f)]
+        [InlineData(0, "PDR", 1, true, 0.5f)]
+        [InlineData(0, "PDR PDR", 1, true, 1f)]
+        [InlineData(0, "PDR PDR", 2, true, 0.5f)]
+        public void ChangeWeapon_NeedsPurchaseOrPickAndLocksSpentPick(int bought, string picks, int switches, bool switched, float shade)
         {
             PlayerPrefs.SetInt("PDR", bought);
             Play(1);
@@ -148,7 +149,10 @@ namespace Tests
                 Pick(picks);
             }
             Run("Inventory.PlayAnimation", "wait 0.5");
-            Run("ItemPDR.ChangeWeapon");
+            for (int i = 0; i < switches; i++)
+            {
+                Run("ItemPDR.ChangeWeapon");
+            }
             Assert.Equal(switched, Shown("GunPDR"));
             Assert.Equal(shade, ColorOf("ItemPDR").r);
         }

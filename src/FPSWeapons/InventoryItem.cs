@@ -93,10 +93,9 @@ namespace FPSWeapons {
 
                 if (!IsPurchased())
                 {
-                    // Decrements a local copy only, so the stored amount does not change here.
-                    int ammo = (int)itemDetail.ammount;
-                    ammo--;
-                    if (ammo <= 0)
+                    // Each switch to a picked weapon spends one of its stored amount.
+                    itemDetail.ammount--;
+                    if (itemDetail.ammount <= 0)
                     {
                         ChangeColor(iv.LockColor);
                     }
