@@ -122,6 +122,25 @@ namespace Tests
         }
 
         [Fact]
+        public void Inventory_PanelUnderAnActiveScaledHolderOpensThenCloses()
+        {
+            Play(1);
+            InventorySystem inventory = Get<InventorySystem>("Inventory");
+            GameObject panel = new GameObject("Panel");
+            panel.SetActive(false);
+            panel.transform.SetParent(inventory.transform);
+            inventory.ivAnimation.Obj = panel;
+            inventory.transform.localScale = new Vector3(0.7f, 0.7f, 1);
+            inventory.transform.position = new Vector3(960, 540, 0);
+            inventory.gameObject.SetActive(true);
+            Run("Inventory.PlayAnimation", "wait 0.5");
+            Assert.True(panel.activeSelf);
+            Assert.Equal(Vector3.one, panel.transform.localScale);
+            Run("Inventory.PlayAnimation", "wait 0.5");
+            Assert.False(panel.activeSelf);
+        }
+
+        [Fact]
         public void Health_GapLargerThanStored_UsesAllAndLocks()
         {
             Play(1);

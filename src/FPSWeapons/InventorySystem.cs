@@ -29,6 +29,7 @@ namespace FPSWeapons
         Vector3 endPos;
         Vector3 startScale;
         Vector3 endScale;
+        Coroutine animationRoutine;
 
         [SerializeField]
         private Color lockColor;
@@ -94,7 +95,7 @@ namespace FPSWeapons
         {
             // Toggles: a visible panel animates closed to zero scale, and a hidden one opens from
             // zero to full.
-            if (gameObject.activeInHierarchy)
+            if (ivAnimation.Obj.activeInHierarchy)
             {
                 //moving anim
                 startPos = ivAnimation.endPos.position;
@@ -114,27 +115,30 @@ namespace FPSWeapons
             }
             lerpTime = 0;
             ivAnimation.Obj.SetActive(true);
-            StopCoroutine(AnimationLoop());
-            StartCoroutine(AnimationLoop());
+            // Restarting stops a running animation so two loops never step lerpTime together.
+            if (animationRoutine != null)
+            {
+                StopCoroutine(animationRoutine);
+            }
+            animationRoutine = StartCoroutine(AnimationLoop());
         }
         IEnumerator AnimationLoop()
         {
-            // Speed 5 gives about 0.2 s; the position reaches endPos exactly once lerpTime hits 1
-            // and Lerp clamps.
+            // Speed 5 gives about 0.2 s; the loop ends once lerpTime reaches 1, where Lerp clamps
+            // to endPos.
             lerpTime += Time.deltaTime * ivAnimation.Speed;
 
             ivAnimation.Obj.transform.position = Vector3.Lerp(startPos, endPos, lerpTime);
             ivAnimation.Obj.transform.localScale = Vector3.Lerp(startScale, endScale, lerpTime);
             yield return null;
-            if (!ivAnimation.Obj.transform.position.Equals(endPos))
+            if (lerpTime < 1)
             {
                 StopCoroutine(AnimationLoop());
-                StartCoroutine(AnimationLoop());
+                animationRoutine = StartCoroutine(AnimationLoop());
             }
             else
             {
-                // Hidden at the end only when closing; the activeInHierarchy check that set
-                // isActive is on this object, not Obj.
+                // Hidden at the end only when closing.
                 ivAnimation.Obj.SetActive(isActive);
                 StopCoroutine(AnimationLoop());
             }
