@@ -562,10 +562,11 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
         }
 
         // The inventory query is asynchronous. The price below comes from the previous successful
-        // query, and before any query returns it is the fixed "0.99".
+        // query, and before any query returns, or when that query did not hold this sku, it is the
+        // fixed "0.99".
         OpenIAB.queryInventory(new string[] { sku });
 
-        if (_inventory != null)
+        if (_inventory != null && _inventory.GetSkuDetails(sku) != null)
         {
             return _inventory.GetSkuDetails(sku).Price;
         }
