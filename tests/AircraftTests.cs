@@ -42,7 +42,7 @@ namespace Tests
             Run("wait 2.1");
             GameObject bomb = Find("Bomb(Clone)");
             AssertNear(new Vector3(0, 60, 0), bomb.transform.position);
-            AssertNear(new Vector3(0, 0, 15), bomb.GetComponent<Rigidbody>().velocity);
+            AssertNear(new Vector3(200, -60, 0).normalized * 15, bomb.GetComponent<Rigidbody>().velocity);
             Run("wait 4.2");
             Assert.False(Shown("Bomber"));
             AssertNear(new Vector3(200, 60, 0), bomber.position);

@@ -39,6 +39,7 @@ namespace FPSWeapons
         Quaternion targetRotation;
         [SerializeField]
         GameObject bombPrefab;
+        Coroutine attackRoutine; //The running step of the current attack, stopped when Attack is called again.
 
         float currentWaitTime; //Current wait time for others conditions (not soldier dropping)
 
@@ -90,16 +91,18 @@ namespace FPSWeapons
                     break;
 
                 case AircraftWeapons.BOMBER:
-                    StopCoroutine("BomberController");
-                    StartCoroutine(BomberController());
+                    if (attackRoutine != null)
+                        StopCoroutine(attackRoutine);
+                    attackRoutine = StartCoroutine(BomberController());
                     break;
 
                 case AircraftWeapons.ROCKET:
                     break;
 
                 case AircraftWeapons.Soldiers:
-                    StopCoroutine("SoldierController");
-                    StartCoroutine(SoldierController());
+                    if (attackRoutine != null)
+                        StopCoroutine(attackRoutine);
+                    attackRoutine = StartCoroutine(SoldierController());
                     break;
 
                 default:
@@ -163,7 +166,7 @@ namespace FPSWeapons
                 case HeliState.Attack:
 
                     // bombPrefab is set by the scene through its serialized field.
-                    GameObject bomb = Instantiate(bombPrefab, bombDropPoint.position, bombDropPoint.localRotation) as GameObject;
+                    GameObject bomb = Instantiate(bombPrefab, bombDropPoint.position, bombDropPoint.rotation) as GameObject;
                     Rigidbody rig = bomb.GetComponent<Rigidbody>();
                     if (rig)
                     {
@@ -196,7 +199,7 @@ namespace FPSWeapons
             {
 
                 StopCoroutine("BomberController");
-                StartCoroutine(BomberController());
+                attackRoutine = StartCoroutine(BomberController());
             }
         }
 
@@ -313,7 +316,7 @@ namespace FPSWeapons
             if (!currentState.Equals(HeliState.None))
             {
                 StopCoroutine("SoldierController");
-                StartCoroutine(SoldierController());
+                attackRoutine = StartCoroutine(SoldierController());
             }
         }
 
