@@ -5,21 +5,25 @@ using UnityEngine;
 public class PopupHandler : MonoBehaviour {
 
 	private float lerpTime;
+	private Coroutine popUpRoutine;
 
 	/// <summary>
-	/// Restarts the animation by name, then steps it once per frame.
+	/// Restarts the animation from the start, then steps it once per frame.
 	/// </summary>
 	public void PlayPopUpAnimation(float speed, Vector3 pos, Vector3 startPos,Vector3 endPos, Vector3 scale, Vector3 startScale)
 	{
 		//scale pop up from zero to 1 to bg sprite is from detail..
 		Debug.Log("play animaion...");
-		StopCoroutine("_PlayPopUpAnimation");
-		StartCoroutine(_PlayPopUpAnimation(speed, pos,startPos, endPos,scale, startScale));
+		lerpTime = 0;
+		if (popUpRoutine != null) {
+			StopCoroutine (popUpRoutine);
+		}
+		popUpRoutine = StartCoroutine(_PlayPopUpAnimation(speed, pos,startPos, endPos,scale, startScale));
 	}
 
 	/// <summary>
-	/// pos and scale are recomputed every frame from startPos and startScale. The coroutine stops
-	/// when pos equals endPos, which needs lerpTime to reach 1, since Lerp clamps t.
+	/// pos and scale are recomputed every frame from startPos and startScale and put on this pop-up.
+	/// The coroutine stops once lerpTime reaches 1, where Lerp clamps t and pos is endPos.
 	/// </summary>
 	IEnumerator _PlayPopUpAnimation(float speed, Vector3 pos, Vector3 startPos, Vector3 endPos, Vector3 scale, Vector3 startScale)
 	{
@@ -27,13 +31,15 @@ public class PopupHandler : MonoBehaviour {
 
 		pos = Vector3.Lerp(startPos, endPos, lerpTime);
 		scale = Vector3.Lerp(startScale, Vector3.one, lerpTime);
+		transform.position = pos;
+		transform.localScale = scale;
 		Debug.Log("playing animaion...");
 		yield return null;
 
-		if (!pos.Equals(endPos))
+		if (lerpTime < 1)
 		{
 			StopCoroutine ("_PlayPopUpAnimation");
-			StartCoroutine (_PlayPopUpAnimation (speed,pos,startPos,endPos,scale,startScale));
+			popUpRoutine = StartCoroutine (_PlayPopUpAnimation (speed,pos,startPos,endPos,scale,startScale));
 		}
 		else {
 			StopCoroutine ("_PlayPopUpAnimation");
