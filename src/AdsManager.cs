@@ -272,8 +272,10 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
     bool ageGate;
     public void ShowUnitySkippable()
     {
+        // The poller of an earlier call is stopped first, so one ad at most is shown.
+        if (coroutine != null)
+            StopCoroutine(coroutine);
         coroutine = ShowAdWhenReady();
-        StopCoroutine(coroutine);
         StartCoroutine(coroutine);
     }
 

@@ -45,6 +45,7 @@ public class MainMenuController : MonoBehaviour {
 	private int currentIndex = 1; //Start the game with Screen 1
 	[SerializeField] 
 	private int previousIndex;
+	private Coroutine screenRoutine;
 
     [SerializeField]
     private string currentMenu;
@@ -179,8 +180,10 @@ public class MainMenuController : MonoBehaviour {
         if (currentIndex.Equals(index))
             return;
 		FPSWeapons.SoundController.Instance.PlaySound (FPSWeapons.SoundController.SoundType.Click);
-        StopCoroutine("ScreenChange");
-        StartCoroutine(ScreenChange( index));
+        // A second click within the second replaces the switch still waiting.
+        if (screenRoutine != null)
+            StopCoroutine(screenRoutine);
+        screenRoutine = StartCoroutine(ScreenChange( index));
     }
 
 	IEnumerator ScreenChange(int index){

@@ -35,6 +35,8 @@ public class MenuPlayer : MonoBehaviour {
 	[SerializeField]
 	float equipTime = 1;
 
+	Coroutine equipRoutine;
+
 	/// <summary>
 	/// The Animator is cached on first enable. The current weapon is re-equipped on every enable.
 	/// </summary>
@@ -47,8 +49,11 @@ public class MenuPlayer : MonoBehaviour {
 
 	public void ActiveGun(FPSWeapons.InventoryType type){
 		currentWeapon = type;
-		StopCoroutine ("ActiveGun");
-		StartCoroutine (ActiveGun ());
+		// A new choice stops the equip still waiting, so only the last chosen model shows.
+		if (equipRoutine != null) {
+			StopCoroutine (equipRoutine);
+		}
+		equipRoutine = StartCoroutine (ActiveGun ());
 	}
 
 	/// <summary>

@@ -20,6 +20,7 @@ namespace FPSWeapons
 
         public GameObject particle;
         float tempTime;
+        Coroutine scaleRoutine;
 
         BoxCollider collier;
         CapsuleCollider collider2;
@@ -74,8 +75,12 @@ namespace FPSWeapons
                     break;
             }
             tempTime = 0;
-            StopCoroutine(Scale());
-            StartCoroutine(Scale());
+            // Picking again stops the running shrink, so only one shrink chain runs.
+            if (scaleRoutine != null)
+            {
+                StopCoroutine(scaleRoutine);
+            }
+            scaleRoutine = StartCoroutine(Scale());
         }
         IEnumerator Scale()
         {
@@ -87,7 +92,7 @@ namespace FPSWeapons
             if (!transform.localScale.Equals(Vector3.zero))
             {
                 StopCoroutine(Scale());
-                StartCoroutine(Scale());
+                scaleRoutine = StartCoroutine(Scale());
             }
             else
             {
