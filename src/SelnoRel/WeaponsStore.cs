@@ -131,9 +131,9 @@ namespace SelnoRel
         /// </summary>
         public void NextPlayAnimation()
         {
-            // Progress grows by fixedDeltaTime per call whatever the real frame time, so at speed
-            // 2 and a 0.02 step it reaches 1 after 25 calls.
-            tempSpeed = tempSpeed + Time.fixedDeltaTime * speed;
+            // Progress grows with the frame time, so at speed 2 the slide takes half a second
+            // whatever the frame rate.
+            tempSpeed = tempSpeed + Time.deltaTime * speed;
 
             weapons[currentIndex].transform.localPosition = Vector3.Lerp(startPos.localPosition, mainPos.localPosition, tempSpeed);
             weapons[previousIndex].transform.localPosition = Vector3.Lerp(mainPos.localPosition, endPos.localPosition, tempSpeed);
@@ -156,7 +156,7 @@ namespace SelnoRel
         {
             // Lerp clamps progress at 1, so both weapons land exactly on their targets and the
             // equality checks below can pass.
-            tempSpeed = tempSpeed + Time.fixedDeltaTime * speed;
+            tempSpeed = tempSpeed + Time.deltaTime * speed;
             weapons[currentIndex].transform.localPosition = Vector3.Lerp(endPos.localPosition, mainPos.localPosition, tempSpeed);
             weapons[previousIndex].transform.localPosition = Vector3.Lerp(mainPos.localPosition, startPos.localPosition, tempSpeed);
 
