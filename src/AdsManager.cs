@@ -655,7 +655,7 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
 
         // The pop-up is created at the origin and parented with worldPositionStays false, so it
         // takes the canvas layout.
-        GameObject DialogBoxPrefab = (GameObject)Instantiate(DialogBox.gameObject, Vector3.zero, Quaternion.identity);
+        GameObject DialogBoxPrefab = Instantiate(DialogBox.gameObject, Vector3.zero, Quaternion.identity);
 
         DialogBoxPrefab.GetComponent<DialogBox>().SetPopUpDetails("RateUsPopUp",
             "Will you Rate Us?", "Yes", "No", "You might have liked our game, tap on YES and give us a review."
@@ -674,7 +674,7 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
             return;
         }
 
-        GameObject DialogBoxPrefab = (GameObject)Instantiate(DialogBox.gameObject, Vector3.zero, Quaternion.identity);
+        GameObject DialogBoxPrefab = Instantiate(DialogBox.gameObject, Vector3.zero, Quaternion.identity);
 
         DialogBoxPrefab.GetComponent<DialogBox>().SetPopUpDetails("RemoveAdsPopUp",
             "Want to remove ads?", "Yes", "No", "Tap on YES and purchase REMOVE_ADS bundle to make your game free from ads.",
@@ -686,7 +686,7 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
     public void ShowPopUp(string popUpName, string heading, string positiveButtonText, string negativeButtonText = "", string instruction = "", Sprite image = null)
     {
 
-        GameObject DialogBoxPrefab = (GameObject)Instantiate(DialogBox.gameObject, Vector3.zero, Quaternion.identity);
+        GameObject DialogBoxPrefab = Instantiate(DialogBox.gameObject, Vector3.zero, Quaternion.identity);
 
         // Pop-up overloads: with no negative button but an instruction, the four-text version;
         // with no instruction, heading and one button; otherwise, the full two-button version.

@@ -166,7 +166,7 @@ namespace FPSWeapons
                 case HeliState.Attack:
 
                     // bombPrefab is set by the scene through its serialized field.
-                    GameObject bomb = Instantiate(bombPrefab, bombDropPoint.position, bombDropPoint.rotation) as GameObject;
+                    GameObject bomb = Instantiate(bombPrefab, bombDropPoint.position, bombDropPoint.rotation);
                     Rigidbody rig = bomb.GetComponent<Rigidbody>();
                     if (rig)
                     {

@@ -17,7 +17,7 @@ namespace  Generic
                 // the scene.
                 if (!_instance)
                 {
-                    _instance =(ScreenFader) FindObjectOfType<ScreenFader>();
+                    _instance = FindObjectOfType<ScreenFader>();
                 }
                 return _instance;
             }

@@ -40,9 +40,9 @@ namespace UnityEngine
             return Clone(original, null, Quaternion.identity);
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return Clone(original, position, rotation);
+            return (T)Clone(original, position, rotation);
         }
 
         public static T Instantiate<T>(T original) where T : Object
