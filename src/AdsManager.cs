@@ -88,9 +88,7 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
 
     public void InitializeAdmob()
     {
-        string appId = admobAppId;
-
-        MobileAds.Initialize(appId);
+        MobileAds.Initialize(admobAppId);
         
         this.RequestBanner();
         this.RequestInterstitial();
@@ -99,9 +97,8 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
 
     private void RequestBanner()
     {
-        string bannerAdsID = admobBannerId;
         //Here we can change the size and position of banner
-        bannerView = new BannerView(bannerAdsID, AdSize.SmartBanner, AdPosition.Bottom);
+        bannerView = new BannerView(admobBannerId, AdSize.SmartBanner, AdPosition.Bottom);
 
         AdRequest request = new AdRequest.Builder().Build();
         // The smart banner is requested at the bottom and loads at once. Visibility is then
@@ -111,8 +108,7 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
 
     private void RequestInterstitial()
     {
-        string interstitialAdsID = admobInterstitialId;
-        interstitial = new InterstitialAd(interstitialAdsID);
+        interstitial = new InterstitialAd(admobInterstitialId);
 
         this.interstitial.OnAdClosed += Interstitial_OnAdClosed;
         // The close handler is also used on load failure, so the interstitial requests a new ad
@@ -139,13 +135,12 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
 
     private void RequestRewardedVideo()
     {
-        string rewardbasedVideoID = admobRewardBasedVideoAdId;
         AdRequest request = new AdRequest.Builder().Build();
 
         this.rewardBasedVideo = RewardBasedVideoAd.Instance;
         // A shown video is used up, so the next one is requested when it closes.
         this.rewardBasedVideo.OnAdClosed += RewardBasedVideo_OnAdClosed;
-        this.rewardBasedVideo.LoadAd(request, rewardbasedVideoID);
+        this.rewardBasedVideo.LoadAd(request, admobRewardBasedVideoAdId);
     }
 
     private void RewardBasedVideo_OnAdClosed(object sender, System.EventArgs e)
@@ -228,8 +223,7 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
     {
         // Set platform-specific Game ID
 
-        string gameId = null;
-        gameId = UnityAdsIDs;
+        string gameId = UnityAdsIDs;
 
         // Initialization runs only with a non-empty game id, a supported platform and no earlier
         // initialization.
@@ -510,12 +504,6 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
     void InitializeOpenIab()
     {
 
-        // The same public key is used for every store entry.
-        string appKey1 = base64Key;
-        string appKey2 = base64Key;
-        string appKey4 = base64Key;
-
-
         var options = new Options();
         // Timeouts are in milliseconds: 20000 is 20 s for the inventory check and 10000 is 10 s
         // for store discovery.
@@ -527,10 +515,11 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
         options.verifyMode = OptionsVerifyMode.VERIFY_EVERYTHING;
         options.prefferedStoreNames = new[] { OpenIAB_Android.STORE_GOOGLE };
         options.availableStoreNames = new[] { OpenIAB_Android.STORE_GOOGLE };
+        // The same public key is used for every store entry.
         options.storeKeys = new Dictionary<string, string>{
-            { OpenIAB_Android.STORE_GOOGLE, appKey1},
-            { OpenIAB_Android.STORE_YANDEX, appKey2},
-            { OpenIAB_Android.STORE_SLIDEME, appKey4}
+            { OpenIAB_Android.STORE_GOOGLE, base64Key},
+            { OpenIAB_Android.STORE_YANDEX, base64Key},
+            { OpenIAB_Android.STORE_SLIDEME, base64Key}
         };
         
         // The store that installed the app is tried first, then the best match among the available

@@ -150,7 +150,7 @@ namespace FPSWeapons {
                 }
                 else
                 {
-                    header = itemDetail.type.ToString() + string.Empty;
+                    header = itemDetail.type.ToString();
                 }
                 itemDetail.titleText.text = header;
             }

@@ -143,7 +143,7 @@ namespace SelnoRel {
 			PlayerPrefs.SetInt(type.ToString (), 1);
 			AdsManager.Instance.SetEventWithParam ("Weapon Store", new System.Collections.Generic.Dictionary<string, object> () {
 				{ "Buy Weapon", type.GetHashCode() },
-				{"" + type.ToString(), 1}
+				{type.ToString(), 1}
 			});
 			SetDetail ();
 		}
