@@ -453,7 +453,7 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
     {
         UnityEngine.Analytics.Analytics.CustomEvent(EventName, EventData);
     }
-    #endregion Publish
+    #endregion
 
     #region InAppPurchase OpenIAB 
 
@@ -630,7 +630,7 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
     #endregion
 
 
-    #region VoiceInteractions
+    #region PopUps and Ad Placements
 
     public void ShowRateUsPopUp()
     {
@@ -644,13 +644,13 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
 
         // The pop-up is created at the origin and parented with worldPositionStays false, so it
         // takes the canvas layout.
-        GameObject DialogBoxPrefab = Instantiate(DialogBox.gameObject, Vector3.zero, Quaternion.identity);
+        GameObject popUp = Instantiate(DialogBox.gameObject, Vector3.zero, Quaternion.identity);
 
-        DialogBoxPrefab.GetComponent<DialogBox>().SetPopUpDetails("RateUsPopUp",
+        popUp.GetComponent<DialogBox>().SetPopUpDetails("RateUsPopUp",
             "Will you Rate Us?", "Yes", "No", "You might have liked our game, tap on YES and give us a review."
             , null);
 
-        DialogBoxPrefab.transform.SetParent(CanvasObj.transform, false);
+        popUp.transform.SetParent(CanvasObj.transform, false);
 
     }
 
@@ -663,37 +663,37 @@ public class AdsManager : MonoBehaviour, AdsPlacement {
             return;
         }
 
-        GameObject DialogBoxPrefab = Instantiate(DialogBox.gameObject, Vector3.zero, Quaternion.identity);
+        GameObject popUp = Instantiate(DialogBox.gameObject, Vector3.zero, Quaternion.identity);
 
-        DialogBoxPrefab.GetComponent<DialogBox>().SetPopUpDetails("RemoveAdsPopUp",
+        popUp.GetComponent<DialogBox>().SetPopUpDetails("RemoveAdsPopUp",
             "Want to remove ads?", "Yes", "No", "Tap on YES and purchase REMOVE_ADS bundle to make your game free from ads.",
             null);
 
-        DialogBoxPrefab.transform.SetParent(CanvasObj.transform, false);
+        popUp.transform.SetParent(CanvasObj.transform, false);
     }
 
     public void ShowPopUp(string popUpName, string heading, string positiveButtonText, string negativeButtonText = "", string instruction = "", Sprite image = null)
     {
 
-        GameObject DialogBoxPrefab = Instantiate(DialogBox.gameObject, Vector3.zero, Quaternion.identity);
+        GameObject popUp = Instantiate(DialogBox.gameObject, Vector3.zero, Quaternion.identity);
 
         // Pop-up overloads: with no negative button but an instruction, the four-text version;
         // with no instruction, heading and one button; otherwise, the full two-button version.
         // Defaults are empty strings, so null counts as given.
         if (negativeButtonText == string.Empty && instruction != string.Empty)
         {
-            DialogBoxPrefab.GetComponent<DialogBox>().SetPopUpDetails(popUpName, heading, positiveButtonText, instruction, image);
+            popUp.GetComponent<DialogBox>().SetPopUpDetails(popUpName, heading, positiveButtonText, instruction, image);
         }
         else if(instruction == string.Empty)
         {
-            DialogBoxPrefab.GetComponent<DialogBox>().SetPopUpDetails(popUpName, heading, positiveButtonText, image);
+            popUp.GetComponent<DialogBox>().SetPopUpDetails(popUpName, heading, positiveButtonText, image);
         }
         else
         {
-            DialogBoxPrefab.GetComponent<DialogBox>().SetPopUpDetails(popUpName, heading, positiveButtonText, negativeButtonText, instruction, image);
+            popUp.GetComponent<DialogBox>().SetPopUpDetails(popUpName, heading, positiveButtonText, negativeButtonText, instruction, image);
         }
 
-        DialogBoxPrefab.transform.SetParent(CanvasObj.transform, false);
+        popUp.transform.SetParent(CanvasObj.transform, false);
     }
 
 

@@ -22,8 +22,8 @@ namespace FPSWeapons
         float tempTime;
         Coroutine scaleRoutine;
 
-        BoxCollider collier;
-        CapsuleCollider collider2;
+        BoxCollider boxCollider;
+        CapsuleCollider capsuleCollider;
 
         public void ShowPickUp(InventoryType _type)
         {
@@ -108,19 +108,19 @@ namespace FPSWeapons
             gameObject.SetActive(true);
             transform.parent = null;
 
-            if (!collier)
+            if (!boxCollider)
             {
-                collier = gameObject.GetComponent<BoxCollider>();
+                boxCollider = gameObject.GetComponent<BoxCollider>();
             }
 
-            if (!collider2)
+            if (!capsuleCollider)
             {
-                collider2 = gameObject.GetComponent<CapsuleCollider>();
+                capsuleCollider = gameObject.GetComponent<CapsuleCollider>();
             }
 
             // Both colliders are assumed present; a missing one throws here.
-            collier.enabled = true;
-            collider2.enabled = true;
+            boxCollider.enabled = true;
+            capsuleCollider.enabled = true;
             transform.localScale = Vector3.one;
         }
     }

@@ -46,13 +46,13 @@ namespace FPSWeapons
         /// <summary>
         /// Enabling and disabling extra enemy components here.
         /// </summary>
-        /// <param name="isTrue"></param> //TRUE / FALSE based on behavior state.
-        void ExtraCommponents(bool isTrue)
+        /// <param name="isEnabled"></param> //TRUE / FALSE based on behavior state.
+        void ExtraCommponents(bool isEnabled)
         {
-            metaData.agent.enabled = isTrue;
-            metaData.health.enabled = isTrue;
-            metaData.ultimationAI.enabled = isTrue;
-            metaData.ultimateMotor.enabled = isTrue;
+            metaData.agent.enabled = isEnabled;
+            metaData.health.enabled = isEnabled;
+            metaData.ultimationAI.enabled = isEnabled;
+            metaData.ultimateMotor.enabled = isEnabled;
         }
 
         IEnumerator Commando()

@@ -212,20 +212,20 @@ namespace SelnoRel
         {
             // Subscribed per click and removed in the callback, so each purchase result is handled
             // once.
-            AdsManager.Instance.OnItemPurchased += ButtonONEnvent;
+            AdsManager.Instance.OnItemPurchased += InAppItemPurchased;
             AdsManager.Instance.PurchaseProduct(weapons[currentIndex].getSKU());
         }
         /// <summary>
         /// Only hides the buttons on success; purchase state of the weapon is not changed here.
         /// </summary>
-        void ButtonONEnvent(bool _result, string _productID)
+        void InAppItemPurchased(bool _result, string _productID)
         {
             if (_result)
             {
                 buyButton.SetActive(false);
                 inAppButton.SetActive(false);
             }
-            AdsManager.Instance.OnItemPurchased -= ButtonONEnvent;
+            AdsManager.Instance.OnItemPurchased -= InAppItemPurchased;
 
         }
 
